@@ -550,7 +550,7 @@ public class ShopManager : MonoBehaviour
         GameManager.activeGameData.money = currentCashFlow;
         // Fetch total reputation from all the shop
         GameManager.activeGameData.totalReputation = 0;
-        for (int i = 0; i < GameManager.activeGameData.shopReputation.Length - 1; i ++) {
+        for (int i = 0; i < GameManager.activeGameData.shopReputation.Length; i ++) {
             GameManager.activeGameData.totalReputation += GameManager.activeGameData.shopReputation[i];
         }
 
