@@ -94,6 +94,20 @@ namespace UnityEngine
             return null;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject go in EngineLoop.objects)
+            {
+                T c = go.activeInHierarchy ? go.GetComponent<T>() : null;
+                if (c != null)
+                {
+                    found.Add(c);
+                }
+            }
+            return found.ToArray();
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? ((Component)target).gameObject;
@@ -167,16 +181,20 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// For the host. A RectTransform replaces the object's plain Transform (add it first).
+        /// For the host. A RectTransform replaces the object's plain Transform.
         /// </summary>
         public T AddComponent<T>() where T : Component, new()
         {
             T c = new T();
             if (c is Transform t)
             {
+                Transform old = transform;
                 t.go = this;
                 components[0] = t;
                 transform = t;
+                t.parent = old.parent;
+                t.position = old.position;
+                old.Detach();
                 return c;
             }
             Attach(c);
