@@ -114,6 +114,8 @@ public static class Player
             return name + " is disabled";
         }
         button.onClick.Invoke();
+        // A second frame lets a scene that the button loaded run its Starts before it is shown.
+        EngineLoop.Frame();
         EngineLoop.Frame();
         return "";
     }
