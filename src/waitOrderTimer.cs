@@ -120,7 +120,11 @@ public class waitOrderTimer : MonoBehaviour
     IEnumerator ResetGuestFace()
     {
         yield return new WaitForSeconds(2f);
-        guestFaceSR.sprite = guestFacialExpression[3];
+        // ResetOrder stops all three timers, also on a bubble that has had no guest yet.
+        if (guestFacialExpression != null)
+        {
+            guestFaceSR.sprite = guestFacialExpression[3];
+        }
         guestFaceAnim.Play("GuestWaiting");
         guestFaceSR.enabled = false;
         // Marks the bubble's child 1 as able to take an order again.
