@@ -30,6 +30,7 @@ static class Game
     public static void Start(string scene, Action<InitialGameData> change = null)
     {
         EngineLoop.Reset();
+        UnityEngine.Random.InitState(1);
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         if (change != null)
         {

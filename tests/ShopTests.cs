@@ -146,14 +146,18 @@ public class ShopTests
 
     // Columns 0 to 2 alternate 1.11 and 1.21, column 3 alternates 2.11 and 2.21: nothing merges,
     // and only column 3 can move up, into the empty Slot-16.
-    static void FillAllButTheTopRight()
+    // With a pair, Slot-13 and Slot-14 both hold 1.31 instead, which still merge side by side.
+    static void FillAllButTheTopRight(bool withPair)
     {
         Game.ClearBoard();
         for (int n = 1; n <= 15; n++)
         {
             int cid = (n - 1) % 4, rid = (n - 1) / 4;
-            Game.Place("Slot-" + n, (cid == 3 ? "2." : "1.") + ((cid + rid) % 2 + 1) + "1");
+            Game.Place("Slot-" + n, withPair && n >= 13 && n <= 14 ? "1.31" : (cid == 3 ? "2." : "1.") + ((cid + rid) % 2 + 1) + "1");
         }
+        Player.Key("up");
+        EngineLoop.Run(1f);
+        Assert.Equal(16, Game.Count());
     }
 
     [Fact]
@@ -161,15 +165,22 @@ public class ShopTests
     {
         Game.Start("Shop1");
         EngineLoop.Run(2.1f);
-        FillAllButTheTopRight();
-        Player.Key("up");
-        EngineLoop.Run(1f);
-
-        Assert.Equal(16, Game.Count());
+        FillAllButTheTopRight(false);
         Assert.True(Game.Shown("GameOverBox"));
         Assert.Equal(0f, Time.timeScale);
         Player.Click("GameOverBtn");
         Assert.True(GameObject.Find("PopUpBox").GetComponent<Canvas>().enabled);
+        Game.NoErrors();
+    }
+
+    [Fact]
+    public void FullBoardWithAMergeLeftGoesOn()
+    {
+        Game.Start("Shop1");
+        EngineLoop.Run(2.1f);
+        FillAllButTheTopRight(true);
+        Assert.False(Game.Shown("GameOverBox"));
+        Assert.Equal(1f, Time.timeScale);
         Game.NoErrors();
     }
 
