@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -36,12 +38,20 @@ public class ShopTests
     public void MatchingDishGoesToItsGuestForIncomeAndReputation()
     {
         Game.Start("Shop1");
-        EngineLoop.Run(3.2f);
+        EngineLoop.Run(2.1f);
+        Game.ClearBoard();
+        List<gem> made = new List<gem>();
+        foreach (float id in Object.FindObjectOfType<ShopManager>().CurrentIdOfOrder)
+        {
+            made.Add(Game.Place("Slot-" + (13 + made.Count), id.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+        }
+        EngineLoop.Run(1.1f);
         string order = Game.Order(1);
         Assert.EndsWith("waiting", Game.Sprite("GuestFace1"));
         Assert.True(Game.Shown("WaitBar1"));
+        // A dish already made for the order gets its sellable mark.
+        Assert.Equal(made.Select(g => g.ItemID.ToString(System.Globalization.CultureInfo.InvariantCulture) == order), made.Select(g => g.transform.GetChild(0).gameObject.activeSelf));
 
-        Game.ClearBoard();
         Game.Place("Slot-5", order.Length == 3 ? order.Substring(0, 1) : order.Substring(0, 3));
         Game.Place("Slot-8", order.Length == 3 ? "0." + order[2] : "0.0" + order[3]);
         Player.Key("left");
