@@ -51,11 +51,6 @@ namespace UnityEngine
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = (GameObject)(Object)original;
