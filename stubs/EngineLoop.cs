@@ -89,6 +89,8 @@ namespace UnityEngine
                 }
                 SceneManager.Build(scene);
             }
+            objects.RemoveAll(o => o.destroyed);
+            behaviours.RemoveAll(b => b.destroyed);
             Input.EndFrame();
         }
 
@@ -130,8 +132,6 @@ namespace UnityEngine
         {
             go.transform.Detach();
             MarkDestroyed(go);
-            objects.RemoveAll(o => o.destroyed);
-            behaviours.RemoveAll(b => b.destroyed);
         }
 
         static void MarkDestroyed(GameObject go)
