@@ -128,6 +128,8 @@ public class ScoreManager : MonoBehaviour {
         }
         dislikeCount += visitorCounter;
         todayIncome = todayIncome / 2;
+        todayIncomeCountingBuffer = todayIncome;
+        todayIncomeText.text = "$" + todayIncome.ToString();
         shopM.EndThisGame(false);
     }
 

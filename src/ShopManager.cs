@@ -530,9 +530,9 @@ public class ShopManager : MonoBehaviour
             currentShopReputation = 0;
         }
 
-        // Promotes at most one level per call, and reputation is kept. For example, 10500 at star
-        // 0 becomes star 1 showing 10500 / 20000.
-        if (currentShopReputation >= upLevelingReputation)
+        // Promotes at most one level per call, never past star 5, and reputation is kept. For
+        // example, 10500 at star 0 becomes star 1 showing 10500 / 20000.
+        if (currentShopReputation >= upLevelingReputation && currentShopStarNum < 5)
         {
             currentShopStarNum += 1;
             // Re-reads the tier so UpdateResult shows the new threshold and star sprite.

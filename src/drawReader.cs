@@ -584,6 +584,7 @@ public class drawReader : MonoBehaviour
         else
         {
             print("Something wrong with the dish. The request ID is " + gemID + ". The location at " + combieFood.name);
+            newTier = null;
         }
 
         if (newTier)

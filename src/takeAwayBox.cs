@@ -55,7 +55,7 @@ public class takeAwayBox : MonoBehaviour
     void StartTimeCount()
     {
         // Time between 20 to 30 sec
-        timer = (Time.time + Random.Range(20, 30)) * transform.parent.gameObject.GetComponent<TakeawayManager>().TimerModifier;
+        timer = Time.time + Random.Range(20, 30) * transform.parent.gameObject.GetComponent<TakeawayManager>().TimerModifier;
         startCountdown = true;
     }
 

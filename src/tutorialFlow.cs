@@ -426,6 +426,7 @@ public class tutorialFlow : MonoBehaviour
         else
         {
             print("Something wrong with the dish. The request ID is " + requestID);
+            newTier = null;
         }
 
         // newTier is read and cleared by the stage checks in StageFlow.

@@ -38,6 +38,10 @@ public class RulesTests
 
         Assert.Equal(1.11f, Game.Item("Slot-1").ItemID);
         Assert.Equal(4, Game.Item("Slot-1").StackNumber);
+        // An ID that matches no dish makes nothing and leaves the last dish where it is.
+        dR.TransformNewTier(3.3f, 2, GameObject.Find("Slot-2"));
+        Assert.Null(Game.Item("Slot-2"));
+        Assert.Equal(4, Game.Item("Slot-1").StackNumber);
         Assert.Equal(1, dR.FindTierLevel(2.3f));
         Assert.Equal(2, dR.FindTierLevel(2.42f));
         Assert.Equal(2, dR.FindTierLevel(1f));
@@ -91,6 +95,14 @@ public class RulesTests
             Assert.Equal(reputation == 9962 ? 1 : 0, Game.Saved.shopStarNumber[0]);
         }
         Assert.Equal("10000 / 20000", Game.Text("RepCounter"));
+
+        // Star 5 is the top level: the threshold keeps it there.
+        Game.Start("Shop1", d => { d.shopStarNumber[0] = 5; d.shopReputation[0] = 320000; });
+        Player.Click("ForceClose");
+        Player.Click("ForceCloseYes");
+        Assert.Equal(5, Game.Saved.shopStarNumber[0]);
+        Assert.Equal("stars 5", Game.Sprite("RestaurantStars"));
+        Assert.Equal("320000 / 320000", Game.Text("RepCounter"));
         Game.NoErrors();
     }
 

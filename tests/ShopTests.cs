@@ -85,7 +85,8 @@ public class ShopTests
         Assert.Equal(1, score.LikeCount);
         Assert.Equal("haveNoGem", GameObject.Find("Slot-6").tag);
 
-        // 1.3 is never ordered at two stars.
+        // 1.3 is never ordered at two stars. A timer modifier of 0.1 scales the 20-30 s wait to 2-3 s.
+        Object.FindObjectOfType<TakeawayManager>().TimerModifier = 0.1f;
         Game.Place("Slot-7", "1.3", 2);
         Player.Tap("Slot-7");
         Player.Tap("Slot-7");
@@ -95,7 +96,7 @@ public class ShopTests
         Assert.Equal("haveNoGem", GameObject.Find("Slot-7").tag);
 
         int before = score.TodayIncome;
-        EngineLoop.Run(31f);
+        EngineLoop.Run(3f);
         Assert.Equal(before + 12 * 2, score.TodayIncome);
         Assert.Equal(0, box.childCount);
         Game.NoErrors();
