@@ -130,22 +130,22 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     private void GetAds()
     {
-        if (!GameManager.instance.GetComponent<GameManager>().haveFirstAds)
+        if (!GameManager.instance.haveFirstAds)
         {
-            if (GameManager.instance.GetComponent<GameManager>().adsCounter == 2)
+            if (GameManager.instance.adsCounter == 2)
             {
-                GameManager.instance.GetComponent<GameManager>().haveFirstAds = true;
-                GameManager.instance.GetComponent<GameManager>().adsCounter = 0;
+                GameManager.instance.haveFirstAds = true;
+                GameManager.instance.adsCounter = 0;
                 // Gameplay stays frozen until WatchAds or WatchNoAds sets timeScale back to 1.
                 Time.timeScale = 0;
                 adsPopupBox.SetActive(true);
             }
             else
             {
-                GameManager.instance.GetComponent<GameManager>().adsCounter += 1;
+                GameManager.instance.adsCounter += 1;
             }
 
-        } else if (GameManager.instance.GetComponent<GameManager>().adsCounter >= 3)
+        } else if (GameManager.instance.adsCounter >= 3)
         {
             // Integer Random.Range excludes the max, so dice is 0 to 4 and a popup shows on 0 or
             // 1: a 2 in 5 chance.
@@ -159,11 +159,11 @@ public class ShopManager : MonoBehaviour
             {
                 // On a miss the counter keeps growing past 3, so every later load rolls again
                 // until a popup is closed.
-                GameManager.instance.GetComponent<GameManager>().adsCounter += 1;
+                GameManager.instance.adsCounter += 1;
             }
         } else
         {
-            GameManager.instance.GetComponent<GameManager>().adsCounter += 1;
+            GameManager.instance.adsCounter += 1;
         }
     }
 
@@ -173,13 +173,13 @@ public class ShopManager : MonoBehaviour
         adsAgent.ShowRewardedAd();
         adsPopupBox.SetActive(false);
         Time.timeScale = 1;
-        GameManager.instance.GetComponent<GameManager>().adsCounter = 0;
+        GameManager.instance.adsCounter = 0;
     }
     public void WatchNoAds()
     {
         adsPopupBox.SetActive(false);
         Time.timeScale = 1;
-        GameManager.instance.GetComponent<GameManager>().adsCounter = 0;
+        GameManager.instance.adsCounter = 0;
     }
 
     /// <summary>

@@ -464,122 +464,122 @@ public class drawReader : MonoBehaviour
         // tierTwo[(c-1)*8 + (a-1)*4 + (b-1)], e.g. 2.32 → 8 + 4 + 2 = 14.
         if (gemID == 1.1f)
         {
-            newTier = Instantiate(tierOne[0], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierOne[0], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.2f)
         {
-            newTier = Instantiate(tierOne[1], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierOne[1], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.3f)
         {
-            newTier = Instantiate(tierOne[2], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierOne[2], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.4f)
         {
-            newTier = Instantiate(tierOne[3], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierOne[3], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.1f)
         {
-            newTier = Instantiate(tierOne[4], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierOne[4], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.2f)
         {
-            newTier = Instantiate(tierOne[5], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierOne[5], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.3f)
         {
-            newTier = Instantiate(tierOne[6], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierOne[6], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.4f)
         {
-            newTier = Instantiate(tierOne[7], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierOne[7], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.11f)
         {
-            newTier = Instantiate(tierTwo[0], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[0], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.21f)
         {
-            newTier = Instantiate(tierTwo[1], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[1], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.31f)
         {
-            newTier = Instantiate(tierTwo[2], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[2], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.41f)
         {
-            newTier = Instantiate(tierTwo[3], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[3], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.11f)
         {
-            newTier = Instantiate(tierTwo[4], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[4], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.21f)
         {
-            newTier = Instantiate(tierTwo[5], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[5], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.31f)
         {
-            newTier = Instantiate(tierTwo[6], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[6], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.41f)
         {
-            newTier = Instantiate(tierTwo[7], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[7], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.12f)
         {
-            newTier = Instantiate(tierTwo[8], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[8], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.22f)
         {
-            newTier = Instantiate(tierTwo[9], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[9], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.32f)
         {
-            newTier = Instantiate(tierTwo[10], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[10], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.42f)
         {
-            newTier = Instantiate(tierTwo[11], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[11], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.12f)
         {
-            newTier = Instantiate(tierTwo[12], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[12], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.22f)
         {
-            newTier = Instantiate(tierTwo[13], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[13], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.32f)
         {
-            newTier = Instantiate(tierTwo[14], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[14], combieFood.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.42f)
         {
-            newTier = Instantiate(tierTwo[15], combieFood.transform.position, Quaternion.identity) as GameObject;
+            newTier = Instantiate(tierTwo[15], combieFood.transform.position, Quaternion.identity);
         }
         else
         {
@@ -615,14 +615,14 @@ public class drawReader : MonoBehaviour
         int tierLevel = FindTierLevel(thisFood.GetComponent<gem>().ItemID);
         if (tierLevel == 1)
         {
-            GameObject s = Instantiate(silverCoin) as GameObject;
+            GameObject s = Instantiate(silverCoin);
             // The coin appears at the guest's x but keeps the prefab's own y and z.
             Vector3 silvertemp = new Vector3(guest.transform.position.x, silverCoin.transform.position.y, silverCoin.transform.position.z);
             s.transform.position = silvertemp;
         }
         else if (tierLevel == 2)
         {
-            GameObject s = Instantiate(goldCoin) as GameObject;
+            GameObject s = Instantiate(goldCoin);
             Vector3 silvertemp = new Vector3(guest.transform.position.x, goldCoin.transform.position.y, goldCoin.transform.position.z);
             s.transform.position = silvertemp;
         }
