@@ -591,7 +591,7 @@ public class ShopManager : MonoBehaviour
         Time.timeScale = 0;
         GameObject.Find("BtnRecipe").GetComponent<Button>().interactable = false;
         GameObject.Find("OptionButton").GetComponent<Button>().interactable = false;
-        int num = visitorNum - (scoreM.LikeCount + scoreM.DislikeCount); ;
+        int num = visitorNum - (scoreM.LikeCount + scoreM.DislikeCount);
         forceCloseConfirmBox.transform.GetChild(1).transform.GetComponent<Text>().text = "x " + num.ToString();
         forceCloseConfirmBox.SetActive(true);
     }

@@ -615,16 +615,14 @@ public class drawReader : MonoBehaviour
         int tierLevel = FindTierLevel(thisFood.GetComponent<gem>().ItemID);
         if (tierLevel == 1)
         {
-            GameObject s = Instantiate(silverCoin);
+            GameObject coin = Instantiate(silverCoin);
             // The coin appears at the guest's x but keeps the prefab's own y and z.
-            Vector3 silvertemp = new Vector3(guest.transform.position.x, silverCoin.transform.position.y, silverCoin.transform.position.z);
-            s.transform.position = silvertemp;
+            coin.transform.position = new Vector3(guest.transform.position.x, silverCoin.transform.position.y, silverCoin.transform.position.z);
         }
         else if (tierLevel == 2)
         {
-            GameObject s = Instantiate(goldCoin);
-            Vector3 silvertemp = new Vector3(guest.transform.position.x, goldCoin.transform.position.y, goldCoin.transform.position.z);
-            s.transform.position = silvertemp;
+            GameObject coin = Instantiate(goldCoin);
+            coin.transform.position = new Vector3(guest.transform.position.x, goldCoin.transform.position.y, goldCoin.transform.position.z);
         }
 
         // For example, tier 2 × IncomeMultiplier 3 × UnitPrice 10 × stackSize 2 gives an income of
@@ -662,10 +660,9 @@ public class drawReader : MonoBehaviour
     /// Tier comes from the printed length: "1.1" (3 chars) is tier 1, while "1.11" or any other
     /// length, whole numbers included, is tier 2.
     /// </summary>
-    public int FindTierLevel (float tmp)
+    public int FindTierLevel (float itemID)
     {
-        string tempString = tmp.ToString();
-        if (tempString.Length == 3)
+        if (itemID.ToString().Length == 3)
         {
             return 1;
         }
