@@ -163,13 +163,13 @@ public class OrderManager : MonoBehaviour {
 
                 // Read before the RemoveAt below, since this entry is the only link to the
                 // customer object.
-                GameObject foundFood = orderQueueImage[i].transform.parent.transform.GetChild(0).transform.gameObject;
+                GameObject foundGuest = orderQueueImage[i].transform.parent.transform.GetChild(0).transform.gameObject;
                 orderQueueImage.RemoveAt(i);
                 orderQueueTimer.RemoveAt(i);
                 if (orderQueueTimer.Count == 2) {
                     nextOrderInterval = Time.time + 3f;
                 }
-                return foundFood;
+                return foundGuest;
             }
         }
         return null;

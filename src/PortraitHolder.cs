@@ -33,9 +33,9 @@ public class PortraitHolder : MonoBehaviour {
 
     }
 
-    public bool CheckDuplicateID(int y) {
+    public bool CheckDuplicateID(int guest) {
         for (int i = 0; i < guestID.Length; i++) {
-            if (y == guestID[i]) {
+            if (guest == guestID[i]) {
                 return true;
             }
         }

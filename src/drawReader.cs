@@ -455,7 +455,7 @@ public class drawReader : MonoBehaviour
         slidingGemNum = 0;
     }
 
-    public void TransformNewTier (float gemID, int stackSize, GameObject combieFood)
+    public void TransformNewTier (float gemID, int stackSize, GameObject combineSlot)
     {
         // Summed float IDs can drift off the literals below. Rounding to two decimals makes, e.g.,
         // 1.1100001 compare equal to 1.11.
@@ -464,143 +464,143 @@ public class drawReader : MonoBehaviour
         // tierTwo[(c-1)*8 + (a-1)*4 + (b-1)], e.g. 2.32 → 8 + 4 + 2 = 14.
         if (gemID == 1.1f)
         {
-            newTier = Instantiate(tierOne[0], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierOne[0], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.2f)
         {
-            newTier = Instantiate(tierOne[1], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierOne[1], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.3f)
         {
-            newTier = Instantiate(tierOne[2], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierOne[2], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.4f)
         {
-            newTier = Instantiate(tierOne[3], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierOne[3], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.1f)
         {
-            newTier = Instantiate(tierOne[4], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierOne[4], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.2f)
         {
-            newTier = Instantiate(tierOne[5], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierOne[5], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.3f)
         {
-            newTier = Instantiate(tierOne[6], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierOne[6], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.4f)
         {
-            newTier = Instantiate(tierOne[7], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierOne[7], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.11f)
         {
-            newTier = Instantiate(tierTwo[0], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[0], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.21f)
         {
-            newTier = Instantiate(tierTwo[1], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[1], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.31f)
         {
-            newTier = Instantiate(tierTwo[2], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[2], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.41f)
         {
-            newTier = Instantiate(tierTwo[3], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[3], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.11f)
         {
-            newTier = Instantiate(tierTwo[4], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[4], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.21f)
         {
-            newTier = Instantiate(tierTwo[5], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[5], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.31f)
         {
-            newTier = Instantiate(tierTwo[6], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[6], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.41f)
         {
-            newTier = Instantiate(tierTwo[7], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[7], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.12f)
         {
-            newTier = Instantiate(tierTwo[8], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[8], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.22f)
         {
-            newTier = Instantiate(tierTwo[9], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[9], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.32f)
         {
-            newTier = Instantiate(tierTwo[10], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[10], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 1.42f)
         {
-            newTier = Instantiate(tierTwo[11], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[11], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.12f)
         {
-            newTier = Instantiate(tierTwo[12], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[12], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.22f)
         {
-            newTier = Instantiate(tierTwo[13], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[13], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.32f)
         {
-            newTier = Instantiate(tierTwo[14], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[14], combineSlot.transform.position, Quaternion.identity);
             
         }
         else if (gemID == 2.42f)
         {
-            newTier = Instantiate(tierTwo[15], combieFood.transform.position, Quaternion.identity);
+            newTier = Instantiate(tierTwo[15], combineSlot.transform.position, Quaternion.identity);
         }
         else
         {
-            print("Something wrong with the dish. The request ID is " + gemID + ". The location at " + combieFood.name);
+            print("Something wrong with the dish. The request ID is " + gemID + ". The location at " + combineSlot.name);
             newTier = null;
         }
 
         if (newTier)
         {
-            Instantiate(transParticle, combieFood.transform.position, Quaternion.identity);
+            Instantiate(transParticle, combineSlot.transform.position, Quaternion.identity);
 
             // A dish that matches an order goes straight to delivery. Otherwise it stays in the
             // slot and keeps the merged stack size.
             GameObject confirmedGuest = orderM.checkOrderMatch(gemID);
             if (confirmedGuest != null)
             {
-                FinishingFoodOrder(newTier, stackSize, combieFood, confirmedGuest);
+                FinishingFoodOrder(newTier, stackSize, combineSlot, confirmedGuest);
             }
             else
             {
-                newTier.transform.parent = combieFood.transform;
+                newTier.transform.parent = combineSlot.transform;
                 newTier.GetComponent<gem>().StackNumber = stackSize;
             }
             
@@ -642,12 +642,12 @@ public class drawReader : MonoBehaviour
     /// <summary>
     /// Marks every board gem with this ID as sellable; it always returns null.
     /// </summary>
-    public GameObject CheckExistingFood (float tmp)
+    public GameObject CheckExistingFood (float itemID)
     {
         filledSlots = GameObject.FindGameObjectsWithTag("haveGem");
         foreach (GameObject filledSlot in filledSlots)
         {
-            if (filledSlot.transform.GetChild(0).GetComponent<gem>().ItemID == tmp)
+            if (filledSlot.transform.GetChild(0).GetComponent<gem>().ItemID == itemID)
             {
                 filledSlot.transform.GetChild(0).GetComponent<gem>().SetSellable();
             }

@@ -135,21 +135,21 @@ public class tutorialFlow : MonoBehaviour
             // behind search for space. Row 3 cannot move up.
             for (int rowIndex = 2; rowIndex >= 0; rowIndex--)
             {
-                foreach (GameObject IDrecord in filledSlots)
+                foreach (GameObject filledSlot in filledSlots)
                 {
-                    if (IDrecord.GetComponent<slots>().rid == rowIndex)
+                    if (filledSlot.GetComponent<slots>().rid == rowIndex)
                     {
                         // Reset for each gem, so a destination or merge ID never leaks from the
                         // previous gem.
                         destinationSlot = null;
                         combinedID = 0f;
-                        currentFixIndex = IDrecord.GetComponent<slots>().cid;
+                        currentFixIndex = filledSlot.GetComponent<slots>().cid;
                         //--This part is the search one by one above the current pos.
                         for (int index = rowIndex + 1; index < 4; index++)
                         {
                             // Indexed [column][row].
                             thisMatrixCell = matrixCells[currentFixIndex][index];
-                            activeSlotHandler = IDrecord;
+                            activeSlotHandler = filledSlot;
                             if (thisMatrixCell.transform.childCount == 0)
                             {
                                 destinationSlot = thisMatrixCell;
@@ -177,17 +177,17 @@ public class tutorialFlow : MonoBehaviour
             filledSlots = GameObject.FindGameObjectsWithTag("haveGem");
             for (int columnIndex = 2; columnIndex >= 0; columnIndex--)
             {
-                foreach (GameObject IDrecord in filledSlots)
+                foreach (GameObject filledSlot in filledSlots)
                 {
-                    if (IDrecord.GetComponent<slots>().cid == columnIndex)
+                    if (filledSlot.GetComponent<slots>().cid == columnIndex)
                     {
                         destinationSlot = null;
                         combinedID = 0f;
-                        currentFixIndex = IDrecord.GetComponent<slots>().rid;
+                        currentFixIndex = filledSlot.GetComponent<slots>().rid;
                         for (int index = columnIndex + 1; index < 4; index++)
                         {
                             thisMatrixCell = matrixCells[index][currentFixIndex];
-                            activeSlotHandler = IDrecord;
+                            activeSlotHandler = filledSlot;
                             if (thisMatrixCell.transform.childCount == 0)
                             {
                                 destinationSlot = thisMatrixCell;
@@ -215,17 +215,17 @@ public class tutorialFlow : MonoBehaviour
             // down.
             for (int rowIndex = 1; rowIndex < 4; rowIndex++)
             {
-                foreach (GameObject IDrecord in filledSlots)
+                foreach (GameObject filledSlot in filledSlots)
                 {
-                    if (IDrecord.GetComponent<slots>().rid == rowIndex)
+                    if (filledSlot.GetComponent<slots>().rid == rowIndex)
                     {
                         destinationSlot = null;
                         combinedID = 0f;
-                        currentFixIndex = IDrecord.GetComponent<slots>().cid;
+                        currentFixIndex = filledSlot.GetComponent<slots>().cid;
                         for (int index = rowIndex - 1; index >= 0; index--)
                         {
                             thisMatrixCell = matrixCells[currentFixIndex][index];
-                            activeSlotHandler = IDrecord;
+                            activeSlotHandler = filledSlot;
                             if (thisMatrixCell.transform.childCount == 0)
                             {
                                 destinationSlot = thisMatrixCell;
@@ -251,17 +251,17 @@ public class tutorialFlow : MonoBehaviour
             filledSlots = GameObject.FindGameObjectsWithTag("haveGem");
             for (int columnIndex = 1; columnIndex < 4; columnIndex++)
             {
-                foreach (GameObject IDrecord in filledSlots)
+                foreach (GameObject filledSlot in filledSlots)
                 {
-                    if (IDrecord.GetComponent<slots>().cid == columnIndex)
+                    if (filledSlot.GetComponent<slots>().cid == columnIndex)
                     {
                         destinationSlot = null;
                         combinedID = 0;
-                        currentFixIndex = IDrecord.GetComponent<slots>().rid;
+                        currentFixIndex = filledSlot.GetComponent<slots>().rid;
                         for (int index = columnIndex - 1; index >= 0; index--)
                         {
                             thisMatrixCell = matrixCells[index][currentFixIndex];
-                            activeSlotHandler = IDrecord;
+                            activeSlotHandler = filledSlot;
                             if (thisMatrixCell.transform.childCount == 0)
                             {
                                 destinationSlot = thisMatrixCell;
@@ -403,7 +403,7 @@ public class tutorialFlow : MonoBehaviour
         matrixCells[3][3] = GameObject.Find("Slot-16");
     }
 
-    public void TransformNewTier(float requestID, int value, GameObject destination)
+    public void TransformNewTier(float requestID, int stackSize, GameObject destination)
     {
         // Exact float comparison: the merged ID must come out identical to these literals, or the
         // dish falls through to the else branch.
@@ -434,7 +434,7 @@ public class tutorialFlow : MonoBehaviour
         {
             Instantiate(transParticle, destination.transform.position, Quaternion.identity);
             newTier.transform.parent = destination.transform;
-            newTier.GetComponent<tutorialGems>().StackNumber = value;
+            newTier.GetComponent<tutorialGems>().StackNumber = stackSize;
 
             //Reset sections here
             StageFlow(tutorialStageIndex);
@@ -451,8 +451,8 @@ public class tutorialFlow : MonoBehaviour
             if (eachNoGemSlot.Length > 0)
             {
                 int indexRandomPlace = Random.Range(0, eachNoGemSlot.Length);
-                GameObject newRockGem = Instantiate(tierZero[Random.Range(0, tierZero.Length)], eachNoGemSlot[indexRandomPlace].transform.position, Quaternion.identity);
-                newRockGem.transform.parent = eachNoGemSlot[indexRandomPlace].transform;
+                GameObject newGem = Instantiate(tierZero[Random.Range(0, tierZero.Length)], eachNoGemSlot[indexRandomPlace].transform.position, Quaternion.identity);
+                newGem.transform.parent = eachNoGemSlot[indexRandomPlace].transform;
                 eachNoGemSlot[indexRandomPlace].tag = "haveGem";
             }
         }
@@ -472,8 +472,8 @@ public class tutorialFlow : MonoBehaviour
                 indexRandomGem = Random.Range(0, 4);
             }
             while (indexRandomGem == exception);
-            GameObject newRockGem = Instantiate(tierZero[indexRandomGem], eachNoGemSlot[indexRandomPlace].transform.position, Quaternion.identity);
-            newRockGem.transform.parent = eachNoGemSlot[indexRandomPlace].transform;
+            GameObject newGem = Instantiate(tierZero[indexRandomGem], eachNoGemSlot[indexRandomPlace].transform.position, Quaternion.identity);
+            newGem.transform.parent = eachNoGemSlot[indexRandomPlace].transform;
             eachNoGemSlot[indexRandomPlace].tag = "haveGem";
         }
     }
@@ -549,8 +549,8 @@ public class tutorialFlow : MonoBehaviour
                 if (eachNoGemSlot.Length > 0)
                 {
                     int indexRandomPlace = Random.Range(0, eachNoGemSlot.Length);
-                    GameObject newRockGem = Instantiate(tierZero[3], eachNoGemSlot[indexRandomPlace].transform.position, Quaternion.identity);
-                    newRockGem.transform.parent = eachNoGemSlot[indexRandomPlace].transform;
+                    GameObject newGem = Instantiate(tierZero[3], eachNoGemSlot[indexRandomPlace].transform.position, Quaternion.identity);
+                    newGem.transform.parent = eachNoGemSlot[indexRandomPlace].transform;
                     eachNoGemSlot[indexRandomPlace].tag = "haveGem";
 
                     // Advances only if a gem could be placed. A full board leaves the index at 2.
@@ -688,8 +688,8 @@ public class tutorialFlow : MonoBehaviour
                 if (eachNoGemSlot.Length > 0)
                 {
                     int indexRandomPlace = Random.Range(0, eachNoGemSlot.Length);
-                    GameObject newRockGem = Instantiate(tierZero[3], eachNoGemSlot[indexRandomPlace].transform.position, Quaternion.identity);
-                    newRockGem.transform.parent = eachNoGemSlot[indexRandomPlace].transform;
+                    GameObject newGem = Instantiate(tierZero[3], eachNoGemSlot[indexRandomPlace].transform.position, Quaternion.identity);
+                    newGem.transform.parent = eachNoGemSlot[indexRandomPlace].transform;
                     eachNoGemSlot[indexRandomPlace].tag = "haveGem";
 
                     tutorialStageIndex++;
@@ -803,10 +803,10 @@ public class tutorialFlow : MonoBehaviour
     void ResetField()
     {
         GameObject[] allGems = GameObject.FindGameObjectsWithTag("haveGem");
-        foreach (GameObject eachMatrixSeq in allGems)
+        foreach (GameObject filledSlot in allGems)
         {
-            eachMatrixSeq.tag = "haveNoGem";
-            GameObject removeGem = eachMatrixSeq.transform.GetChild(0).gameObject;
+            filledSlot.tag = "haveNoGem";
+            GameObject removeGem = filledSlot.transform.GetChild(0).gameObject;
             // Detached before Destroy, because Destroy is deferred to the end of the frame and
             // spawns made in the same frame count children.
             removeGem.transform.parent = null;
