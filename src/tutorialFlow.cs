@@ -300,7 +300,6 @@ public class tutorialFlow : MonoBehaviour
     private GameObject[] filledSlots;
     private GameObject thisMatrixCell, destinationSlot, activeSlotHandler;
 
-    #region REPEAT_CODE_MAKE_SLIDING_VERSION_02_DEKI_FUNCTION_TO_GROUP
     //A part of make sliding function.
     private void FindingDestination()
     {
@@ -342,7 +341,6 @@ public class tutorialFlow : MonoBehaviour
         // it. StartMove runs first, while the gem still sits under its old slot.
         activeSlotHandler.transform.GetChild(0).transform.parent = destinationSlot.transform;
     }
-    #endregion REPEAT_CODE_MAKE_SLIDING_VERSION_02_DEKI_FUNCTION_TO_GROUP
 
     int slidingGemNum;
     public void SlidingEndCheck()
